@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+
+namespace LantaFen.Models.Repositories
+{
+    public class ProductRepository
+    {
+        Data.LantaFenEntities entities;
+
+        public ProductRepository(Data.LantaFenEntities db)
+        {
+            entities = db;
+        }
+
+        public IQueryable<Data.Product> GetAll()
+        {
+            try
+            {
+                var result = entities.Products.Where(p => p.ViewState == true);
+
+                return result;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        public IQueryable<Data.Product> SearchFor(Func<Data.Product, bool> predict)
+        {
+            try
+            {
+                var result = entities.Products.Where(predict).AsQueryable();
+                return result;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+    }
+}
