@@ -3,15 +3,15 @@ using System.Web.Mvc;
 namespace LantaFen.Controllers
 {
     /// <summary>
-    /// Error pages take an errorcode from the route or query. Because it is a non-nullable int, a
-    /// request without it fails model binding.
+    /// Error pages take an optional errorcode from the query. Redirects that pass none (or pass it
+    /// under another name, such as id) still land on their page, with errorcode 0.
     /// </summary>
     [Models.NoDirectAccess]
     public class ErrorController : Base.BaseController
     {
 
         // GET: Error 404
-        public ActionResult NotFound(int errorcode)
+        public ActionResult NotFound(int errorcode = 0)
         {
             // Writes the raw code into the response before the view is rendered.
             int dadashi = errorcode;
@@ -21,7 +21,7 @@ namespace LantaFen.Controllers
 
 
         // GET: Error 400
-        public ActionResult BadRequest(int errorcode)
+        public ActionResult BadRequest(int errorcode = 0)
         {
 
             return View();
@@ -30,25 +30,25 @@ namespace LantaFen.Controllers
 
         // GET: Error 403
 
-        public ActionResult NoPermissions(int errorcode)
+        public ActionResult NoPermissions(int errorcode = 0)
         {
             return View();
         }
 
         // GET: Error 401
-        public ActionResult Unauthorized(int errorcode)
+        public ActionResult Unauthorized(int errorcode = 0)
         {
 
             return View();
         }
 
         // GET: Error 500
-        public ActionResult Internal(int errorcode)
+        public ActionResult Internal(int errorcode = 0)
         {
 
             return View();
         }
-        public ActionResult Error(int errorcode)
+        public ActionResult Error(int errorcode = 0)
         {
 
             return View();
