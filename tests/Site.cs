@@ -69,6 +69,21 @@ namespace LantaFen.Tests
             return response.Content.ReadAsStringAsync().Result;
         }
 
+        public static string Register(HttpClient client, string phone) => Post(client, "/Clients/NewClient", new Dictionary<string, string>
+            { ["FName"] = "Sara", ["LName"] = "Ahmadi", ["Phone"] = phone, ["Email"] = "sara@example.com", ["Password"] = "secret" });
+
+        public static string Login(HttpClient client, string phone, string password = "secret") =>
+            Post(client, "/Clients/Login", new Dictionary<string, string> { ["phone"] = phone, ["password"] = password });
+
+        /// <summary>A visitor who has registered with this phone and logged in.</summary>
+        public HttpClient Customer(string phone)
+        {
+            var client = Visitor();
+            Register(client, phone);
+            Login(client, phone);
+            return client;
+        }
+
         public void Dispose()
         {
             Process.Start("kill", "-TERM " + start.Id).WaitForExit();

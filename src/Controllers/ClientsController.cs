@@ -358,7 +358,7 @@ namespace LantaFen.Controllers
                         TempData["UserMessage"] = new MessageVM
                         {
                             CssClassName = "alert-dark",
-                            Message = "Deleting user is done successfully."
+                            Message = "Deleting user faced an error."
                         };
                         return View(customer);
                     }
