@@ -59,12 +59,14 @@ namespace LantaFen.Tests
 
         public static string Get(HttpClient client, string path) => client.GetStringAsync(path).Result;
 
-        /// <summary>Opens the form at path and posts the fields with the form's anti-forgery token.</summary>
+        /// <summary>Opens the form at path and posts the fields with the form's hidden ones, its anti-forgery token among them.</summary>
         public static string Post(HttpClient client, string path, Dictionary<string, string> fields, string action = null)
         {
-            var token = Regex.Match(Get(client, path), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"");
-            Assert.True(token.Success, "no form at " + path);
-            fields["__RequestVerificationToken"] = token.Groups[1].Value;
+            var page = Get(client, path);
+            Assert.Contains("__RequestVerificationToken", page);
+            foreach (Match hidden in Regex.Matches(page, "name=\"([^\"]+)\" type=\"hidden\" value=\"([^\"]*)\""))
+                if (!fields.ContainsKey(hidden.Groups[1].Value))
+                    fields[hidden.Groups[1].Value] = hidden.Groups[2].Value;
             var response = client.PostAsync(action ?? path, new FormUrlEncodedContent(fields)).Result;
             return response.Content.ReadAsStringAsync().Result;
         }
