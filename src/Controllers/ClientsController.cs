@@ -153,8 +153,9 @@ namespace LantaFen.Controllers
 
             }
 
-            // The chosen address is received but not applied to the order before redirecting.
             Order order = (Order)Session["order"];
+            order.AddressId = chosenAddress;
+            order.Address = addressRepository.Get(chosenAddress);
 
             return RedirectToAction("Checkout");
         }

@@ -51,6 +51,21 @@ namespace LantaFen.Controllers
             return RedirectToAction("NotFound", "Error", new { type = 2 });
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
+        public ActionResult GoodsDetails(OrderItem orderItem)
+        {
+            // The line joins the pending order in session, which is made when there is none.
+            var product = productRepository.GetAll().SingleOrDefault(p => p.ID == orderItem.ProductId);
+            orderItem.Product = product;
+            orderItem.Price = product.Price;
+            orderItem.ViewState = true;
+            Order order = (Order)Session["order"] ?? new Order();
+            order.OrderItems.Add(orderItem);
+            Session["order"] = order;
+            return RedirectToAction("Checkout", "Clients");
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)
