@@ -23,9 +23,12 @@ namespace LantaFen.Tests
         {
             var client = site.Customer("0912000001");
             Add(client, "12 Ferdowsi St", "11111");
-            var page = Add(client, "3 Hafez Ave", "71111");
+            // The address goes to the customer in session, whatever owner the form carries.
+            var page = Site.Post(client, "/Addresses/NewAddress",
+                new Dictionary<string, string> { ["AddressContent"] = "3 Hafez Ave", ["PostCode"] = "71111", ["CustomerId"] = "999999" });
             Assert.Contains("Addresses of Sara Ahmadi", page);
             Assert.Contains("<td>12 Ferdowsi St</td>", page);
+            Assert.Contains("<td>3 Hafez Ave</td>", page);
             Assert.Contains("<td>71111</td>", page);
             Assert.Contains("/Addresses/EditAddress/", page);
             Site.Get(client, "/Clients/Logout");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 namespace LantaFen.Tests
@@ -11,8 +12,10 @@ namespace LantaFen.Tests
         [Fact]
         public void ThrownActionEndsOnTheInternalPage()
         {
-            // Logged out, NewAddress reads the name of a customer that is not there.
-            Assert.Contains("<h2>Internal error</h2>", Site.Get(site.Visitor(), "/Addresses/NewAddress"));
+            // With a pending order and no address, the empty choice posts no chosenAddress, which ChooseAddress can't bind.
+            var client = site.Customer("0914000001");
+            Site.Post(client, "/Goods/GoodsDetails?code=101", new Dictionary<string, string> { ["Quantity"] = "1" });
+            Assert.Contains("<h2>Internal error</h2>", Site.Post(client, "/Clients/ChooseAddress", new Dictionary<string, string>()));
         }
 
         [Fact]

@@ -74,6 +74,12 @@ namespace LantaFen.Controllers
         public ActionResult NewAddress()
         {
             var customer = (Customer)Session["login"];
+            if (customer == null)
+            {
+                return RedirectToAction(actionName: "BadRequest",
+                    controllerName: "Error",
+                    new { id = 2 });
+            }
             ViewBag.CustomerName = customer.FName + " " + customer.LName;
             var model = new Address();
             model.CustomerId = customer.ID;
@@ -90,6 +96,14 @@ namespace LantaFen.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult NewAddress(Address address)
         {
+            var customer = (Customer)Session["login"];
+            if (customer == null)
+            {
+                return RedirectToAction(actionName: "BadRequest",
+                    controllerName: "Error",
+                    new { id = 2 });
+            }
+            address.CustomerId = customer.ID;
             if (ModelState.IsValid)
             {
                 var result = addressRepository.Add(address);
@@ -107,6 +121,12 @@ namespace LantaFen.Controllers
         public ActionResult EditAddress(long? id)
         {
             var customer = (Customer)Session["login"];
+            if (customer == null)
+            {
+                return RedirectToAction(actionName: "BadRequest",
+                    controllerName: "Error",
+                    new { id = 2 });
+            }
             ViewBag.CustomerName = customer.FName + " " + customer.LName;
             if (id == null)
             {
@@ -187,7 +207,7 @@ namespace LantaFen.Controllers
             TempData["UserMessage"] = null;
             var address = addressRepository.Get(id);
             var customer = (Customer)Session["login"];
-            if (address == null || address.CustomerId != customer.ID)
+            if (address == null || customer == null || address.CustomerId != customer.ID)
                 return RedirectToAction(actionName: "BadRequest",
                     controllerName: "Error",
                     new { id = 2 });
@@ -202,12 +222,12 @@ namespace LantaFen.Controllers
                     }
 
                     TempData["UserMessage"] = new MessageVM() { CssClassName = "alert-danger", Message = "Removing the address faced error." };
-                    return View(customer);
+                    return View(address);
                 }
                 catch (Exception)
                 {
                     TempData["UserMessage"] = new MessageVM() { CssClassName = "alert-danger", Message = "Removing the address faced error." };
-                    return View(customer);
+                    return View(address);
                 }
             }
             return RedirectToAction(actionName: "BadRequest",
