@@ -50,7 +50,9 @@ namespace LantaFen.Tests
         [InlineData("/Goods/GoodsDetails")]
         public void UnknownOrMissingCodeLandsOnNotFound(string path)
         {
-            Assert.Contains("<h2>Not found</h2>", Site.Get(site.Visitor(), path));
+            var page = Site.Get(site.Visitor(), path);
+            Assert.StartsWith("2", page);
+            Assert.Contains("<h2>Not found</h2>", page);
         }
     }
 }

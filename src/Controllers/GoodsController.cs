@@ -48,7 +48,7 @@ namespace LantaFen.Controllers
                 }
             }
             // A null code and an unknown code both land on the same not-found page.
-            return RedirectToAction("NotFound", "Error", new { type = 2 });
+            return RedirectToAction("NotFound", "Error", new { errorcode = 2 });
         }
 
         [HttpPost]
