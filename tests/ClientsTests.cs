@@ -19,6 +19,12 @@ namespace LantaFen.Tests
         }
 
         [Fact]
+        public void StoredPasswordDecryptsToWhatWasTyped()
+        {
+            Assert.Equal("secret", Models.SecurePassword.Decrypt(Models.SecurePassword.Encrypt("secret")));
+        }
+
+        [Fact]
         public void LoginShowsTheCustomersMenuAndLoggedInVisitorsAreTurnedAway()
         {
             var client = site.Visitor();

@@ -301,7 +301,7 @@ namespace LantaFen.Models
             var memoryStream = new System.IO.MemoryStream();
             var aes = new System.Security.Cryptography.AesManaged();
 
-            aes.Padding = System.Security.Cryptography.PaddingMode.None;
+            aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
 
 
 
