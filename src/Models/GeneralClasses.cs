@@ -171,7 +171,7 @@ namespace LantaFen.Models
     {
         public static PagedList.PagedList<T> ToPagedList<T>(this NHibernate.IQueryOver<T, T> queryOver, int pageIndex, int pageSize)
         {
-            var query = queryOver.Take(pageSize).Skip((pageIndex - 1) * pageSize).Future<T>();
+            var query = queryOver.Future<T>();
             return new PagedList.PagedList<T>(query, pageIndex, pageSize);
         }
     }
