@@ -289,9 +289,12 @@ namespace LantaFen.Controllers
 
                 if (result > 0)
                 {
-                    // The session copy is replaced by the bound object, which holds only the bound
-                    // fields. Other properties of the stored customer are not carried over.
-                    Session["login"] = customer;
+                    // The bound fields are copied onto the session copy, which keeps the other
+                    // properties of the stored customer.
+                    loggedIn.FName = customer.FName;
+                    loggedIn.LName = customer.LName;
+                    loggedIn.Phone = customer.Phone;
+                    loggedIn.Email = customer.Email;
                     TempData["UserMessage"] = new MessageVM
                     {
                         CssClassName = "alert-success",
