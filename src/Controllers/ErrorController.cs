@@ -14,8 +14,7 @@ namespace LantaFen.Controllers
         public ActionResult NotFound(int errorcode = 0)
         {
             // Writes the raw code into the response before the view is rendered.
-            int dadashi = errorcode;
-            Response.Write(dadashi);
+            Response.Write(errorcode);
             return View();
         }
 
