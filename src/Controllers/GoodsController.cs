@@ -35,7 +35,7 @@ namespace LantaFen.Controllers
                     var product = productRepository.GetAll().SingleOrDefault(p => p.Code == code);
                     // Quantity, discount and price start at zero; the view fills the order line
                     // in.
-                    OrderItem order = new OrderItem
+                    OrderItem orderItem = new OrderItem
                     {
                         Product = product,
                         ProductId = product.ID,
@@ -44,7 +44,7 @@ namespace LantaFen.Controllers
                         Discount = 0,
                         Price = 0
                     };
-                    return View(order);
+                    return View(orderItem);
                 }
             }
             // A null code and an unknown code both land on the same not-found page.
