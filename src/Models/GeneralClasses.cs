@@ -151,13 +151,13 @@ namespace LantaFen.Models
             var currentAction = htmlHelper.ViewContext.RouteData.GetRequiredString("action");
             var currentController = htmlHelper.ViewContext.RouteData.GetRequiredString("controller");
 
-            var ProdCat = request.Path.Substring(request.Path.LastIndexOf('/') + 1);
-            var hrefSRC = new RouteValueDictionary(htmlattributes)["id"]?.ToString();
+            var currentCategory = request.Path.Substring(request.Path.LastIndexOf('/') + 1);
+            var linkCategory = new RouteValueDictionary(htmlattributes)["id"]?.ToString();
 
             var li = new TagBuilder("li");
             var link = htmlHelper.ActionLink(linkText, actionName, controllerName, htmlattributes, null);
 
-            if (actionName == currentAction && controllerName == currentController && hrefSRC == ProdCat)
+            if (actionName == currentAction && controllerName == currentController && linkCategory == currentCategory)
             {
                 li.AddCssClass("active");
             }
