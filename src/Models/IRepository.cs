@@ -16,6 +16,6 @@ namespace LantaFen.Models
         /// </summary>
         IQueryable<T> GetAll();
         T Get(long Id);
-        IQueryable<T> SearchFor(Func<T, bool> predict);
+        IQueryable<T> SearchFor(Func<T, bool> predicate);
     }
 }

@@ -99,11 +99,11 @@ namespace LantaFen.Models.Repositories
             }
         }
 
-        public IQueryable<Data.Address> SearchFor(Func<Data.Address, bool> predict)
+        public IQueryable<Data.Address> SearchFor(Func<Data.Address, bool> predicate)
         {
             try
             {
-                var result = entities.Addresses.Where(predict).ToList().AsQueryable();
+                var result = entities.Addresses.Where(predicate).ToList().AsQueryable();
                 return result;
             }
             catch (Exception)

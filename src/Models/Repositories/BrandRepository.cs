@@ -59,11 +59,11 @@ namespace LantaFen.Models.Repositories
             }
         }
 
-        public IQueryable<Data.Brand> SearchFor(Func<Data.Brand, bool> predict)
+        public IQueryable<Data.Brand> SearchFor(Func<Data.Brand, bool> predicate)
         {
             try
             {
-                var result = entities.Brands.Where(predict).AsQueryable();
+                var result = entities.Brands.Where(predicate).AsQueryable();
                 return result;
             }
             catch (Exception)

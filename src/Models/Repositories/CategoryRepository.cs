@@ -60,11 +60,11 @@ namespace LantaFen.Models.Repositories
             }
         }
 
-        public IQueryable<Data.Category> SearchFor(Func<Data.Category, bool> predict)
+        public IQueryable<Data.Category> SearchFor(Func<Data.Category, bool> predicate)
         {
             try
             {
-                var result = entities.Categories.Where(predict).AsQueryable();
+                var result = entities.Categories.Where(predicate).AsQueryable();
                 return result;
             }
             catch (Exception)

@@ -117,11 +117,11 @@ namespace LantaFen.Models.Repositories
             }
         }
 
-        public IQueryable<Data.Customer> SearchFor(Func<Data.Customer, bool> predict)
+        public IQueryable<Data.Customer> SearchFor(Func<Data.Customer, bool> predicate)
         {
             try
             {
-                var result = entities.Customers.Where(predict).AsQueryable();
+                var result = entities.Customers.Where(predicate).AsQueryable();
                 return result;
             }
             catch (Exception)

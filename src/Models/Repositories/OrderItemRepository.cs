@@ -82,11 +82,11 @@ namespace LantaFen.Models.Repositories
             }
         }
 
-        public IQueryable<Data.OrderItem> SearchFor(Func<Data.OrderItem, bool> predict)
+        public IQueryable<Data.OrderItem> SearchFor(Func<Data.OrderItem, bool> predicate)
         {
             try
             {
-                var result = entities.OrderItems.Where(predict).AsQueryable();
+                var result = entities.OrderItems.Where(predicate).AsQueryable();
                 return result;
             }
             catch (Exception)

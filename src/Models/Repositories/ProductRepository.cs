@@ -26,11 +26,11 @@ namespace LantaFen.Models.Repositories
             }
         }
 
-        public IQueryable<Data.Product> SearchFor(Func<Data.Product, bool> predict)
+        public IQueryable<Data.Product> SearchFor(Func<Data.Product, bool> predicate)
         {
             try
             {
-                var result = entities.Products.Where(predict).AsQueryable();
+                var result = entities.Products.Where(predicate).AsQueryable();
                 return result;
             }
             catch (Exception)
