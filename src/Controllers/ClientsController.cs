@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Mail;
 using System.Web;
 using System.Web.Mvc;
-using System.Net.Mail;
 using LantaFen.Models;
 using LantaFen.Models.Data;
 using LantaFen.Models.Repositories;

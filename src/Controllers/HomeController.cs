@@ -2,7 +2,6 @@ using System;
 using System.Net.Mail;
 using System.Web;
 using System.Web.Mvc;
-using System.Net.Mail;
 using LantaFen.Models;
 using LantaFen.Models.Data;
 using LantaFen.Models.Repositories;
