@@ -272,8 +272,8 @@ namespace LantaFen.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult EditClient([Bind(Include = "ID,FName,LName,Phone,Email")] Customer customer)
         {
-            // Everything is keyed to the session user. Line 251 overwrites the ID posted from the
-            // form, so a user cannot edit another customer's record.
+            // Everything is keyed to the session user. The assignment below overwrites the ID posted
+            // from the form, so a user cannot edit another customer's record.
             Customer loggedIn = (Customer)Session["login"];
             if (loggedIn == null)
             {
